@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+            GameObject go = (GameObject)obj;
             if (t > 0)
                 Engine.later.Add((go, Time.time + t));
             else
