@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class Scene
 {
-    public static readonly string[] Sounds = { "CuaMay", "ChemVaoXuong", "pigDie", "pigRedDie", "pigVisible", "SkullFire", "CLICK" };
+    static readonly string[] Sounds = { "CuaMay", "ChemVaoXuong", "pigDie", "pigRedDie", "pigVisible", "SkullFire", "CLICK" };
 
     public static void Load()
     {

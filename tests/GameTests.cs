@@ -49,6 +49,14 @@ public class GameTests
         Engine.Run(4);
     }
 
+    static void AssertHaltsAtGameOver(string name)
+    {
+        RunUntilGameOver(false);
+        float x = X(name);
+        Engine.Run(1);
+        Assert.Equal(x, X(name));
+    }
+
     [Fact]
     public void BackgroundTilesScrollWrapTwoWidthsOnAndHaltAtGameOver()
     {
@@ -59,10 +67,7 @@ public class GameTests
         Engine.Step();
         Assert.Equal(X("BG2") - 0.05f + 40, X("BG1"), 3);
 
-        RunUntilGameOver(false);
-        float bg3 = X("BG3");
-        Engine.Run(1);
-        Assert.Equal(bg3, X("BG3"));
+        AssertHaltsAtGameOver("BG3");
     }
 
     [Fact]
@@ -79,10 +84,7 @@ public class GameTests
         Assert.Null(Find("Platform"));
 
         Scene.Load();
-        RunUntilGameOver(false);
-        float flower = X("Flower");
-        Engine.Run(1);
-        Assert.Equal(flower, X("Flower"));
+        AssertHaltsAtGameOver("Flower");
     }
 
     [Fact]
