@@ -11,6 +11,7 @@ public class GameManager{
     public bool isPause;
 	public int iMeter;
     public int iCoin;
+    public int iCoinSaved;
     public int iCountEnemyKilled;
     
 	/// <summary>
@@ -50,6 +51,7 @@ public class GameManager{
     {
         iMeter = 0;
         iCoin = 0;
+        iCoinSaved = 0;
         iCountEnemyKilled = 0;
     }
 }

@@ -18,9 +18,11 @@ public class GameOverController : MonoBehaviour {
             ES2.Save<int>(0, GameManager.GetInstance().TOTAL_COIN_KEY);
         }
 
-        // The run's coins are added to the saved total once, when the panel first starts. Start
-        // runs once per object, so showing the panel again does not add them twice.
-        _iTotalCoin = ES2.Load<int>(GameManager.GetInstance().TOTAL_COIN_KEY) + GameManager.GetInstance().iCoin;
+        // The run's coins not yet saved by the pause panel are added to the saved total once, when
+        // the panel first starts. Start runs once per object, so showing the panel again does not
+        // add them twice.
+        _iTotalCoin = ES2.Load<int>(GameManager.GetInstance().TOTAL_COIN_KEY) + GameManager.GetInstance().iCoin - GameManager.GetInstance().iCoinSaved;
+        GameManager.GetInstance().iCoinSaved = GameManager.GetInstance().iCoin;
         txtTotalCoin.text = _iTotalCoin.ToString();
         txtTotalCoin.Commit();
             

@@ -13,21 +13,6 @@ public class PauseController : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        if (!ES2.Exists(GameManager.GetInstance().TOTAL_COIN_KEY))
-        {
-            ES2.Save<int>(0, GameManager.GetInstance().TOTAL_COIN_KEY);
-        }
-
-        // Adds the current coins to the saved total when the panel first starts; later openings
-        // reuse this object, so Start does not add them again.
-        _iTotalCoin = ES2.Load<int>(GameManager.GetInstance().TOTAL_COIN_KEY) + GameManager.GetInstance().iCoin;
-        txtTotalCoin.text = _iTotalCoin.ToString();
-        txtTotalCoin.Commit();
-
-        ES2.Save<int>(_iTotalCoin, GameManager.GetInstance().TOTAL_COIN_KEY);
-
-        
-
         if (GameManager.GetInstance().isMusic)
         {
             spriteMusic.SetSprite("v");
@@ -50,6 +35,19 @@ public class PauseController : MonoBehaviour {
     void OnEnable()
     {
         GameManager.GetInstance().isPause = true;
+
+        if (!ES2.Exists(GameManager.GetInstance().TOTAL_COIN_KEY))
+        {
+            ES2.Save<int>(0, GameManager.GetInstance().TOTAL_COIN_KEY);
+        }
+
+        // Adds the coins gained since they were last saved to the saved total at each opening.
+        _iTotalCoin = ES2.Load<int>(GameManager.GetInstance().TOTAL_COIN_KEY) + GameManager.GetInstance().iCoin - GameManager.GetInstance().iCoinSaved;
+        GameManager.GetInstance().iCoinSaved = GameManager.GetInstance().iCoin;
+        txtTotalCoin.text = _iTotalCoin.ToString();
+        txtTotalCoin.Commit();
+
+        ES2.Save<int>(_iTotalCoin, GameManager.GetInstance().TOTAL_COIN_KEY);
     }
 
     // Update is called once per frame

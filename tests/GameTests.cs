@@ -291,11 +291,24 @@ public class GameTests
         Assert.False(Find("Pause").activeSelf);
         Assert.False(Game.isPause);
 
+        // Coins won after the first pause are saved at the next one, and not again at game over.
+        Tap();
+        int coins = Game.iCoin;
+        Assert.True(coins > 0);
         Send("PauseButton", "OnClickPause");
+        Assert.Equal(coins.ToString(), Shown("PauseTotalCoin"));
         Send("Pause", "Restart");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(12, X("Enemy0"));
         Assert.Equal(0, Game.iMeter);
+        Assert.Equal(coins, ES2.Load<int>("total_coin"));
+
+        Engine.Run(3.4f);
+        Tap();
+        Send("PauseButton", "OnClickPause");
+        Send("Pause", "Resume");
+        Engine.Run(4);
+        Assert.Equal(coins + Game.iCoin, ES2.Load<int>("total_coin"));
     }
 
     [Fact]
