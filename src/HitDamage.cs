@@ -41,7 +41,9 @@ public class HitDamage : MonoBehaviour
 
         StartCoroutine("tweenScaleHit");
 
-        // Fades the text alpha from 1 to 0 over 4 seconds, unrelated to the combo timer.
+        // Fades the text alpha from 1 to 0 over 4 seconds, unrelated to the combo timer; the fade of
+        // an earlier kill is cancelled first.
+        LeanTween.cancel(this.gameObject);
         LeanTween.value(this.gameObject, 1.0f, 0.0f, 4.0f).setOnUpdate(UpdateColorHit);
 
         // The combo pays its hit count: a third straight hit adds 3 coins.

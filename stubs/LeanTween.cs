@@ -1,5 +1,5 @@
 // Stand-in for the LeanTween plug-in: value tweens, linear from..to over their time after their delay,
-// stepped by the engine's frames; the last call is given `to`.
+// stepped by the engine's frames; the last call is given `to`; cancel drops a game object's tweens.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +29,8 @@ public static class LeanTween
     }
 
     public static LTDescr value(GameObject gameObject, float from, float to, float time) => value(gameObject, null, from, to, time);
+
+    public static void cancel(GameObject gameObject) => tweens.RemoveAll(tween => tween.gameObject == gameObject);
 
     static void Step()
     {
