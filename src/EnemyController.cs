@@ -121,10 +121,10 @@ public class EnemyController : MonoBehaviour
     /// </summary>
     public void InstanceEffect(Vector3 pos)
     {
-        GameObject egg = Instantiate(effectBlade,pos, transform.rotation) as GameObject;
-        egg.transform.parent = gameObject.transform;
+        GameObject effect = Instantiate(effectBlade,pos, transform.rotation) as GameObject;
+        effect.transform.parent = gameObject.transform;
         AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
-        Destroy(egg, 2);
+        Destroy(effect, 2);
     }
     /// <summary>
     /// Death visuals depend on _iTypeOfEnemy. Types without a case here, and enemies without an
@@ -143,11 +143,11 @@ public class EnemyController : MonoBehaviour
                     animator.SetTrigger("Die");
                     break;
                 case 1:
-                    GameObject egg = Instantiate(effectBlade, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
-                    egg.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-                    egg.transform.parent = gameObject.transform;
+                    GameObject effect = Instantiate(effectBlade, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                    effect.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+                    effect.transform.parent = gameObject.transform;
                     AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
-                    Destroy(egg, 2);
+                    Destroy(effect, 2);
                     // Type 1 has no die trigger; instead it hides its body and attack glow and
                     // shows the death effect.
                     Enemy.SetActive(false);
@@ -165,19 +165,19 @@ public class EnemyController : MonoBehaviour
                     animator.SetTrigger("Die");
                     break;
                 case 4:
-                    GameObject egg4 = Instantiate(effectBlade, new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z), transform.rotation) as GameObject;
-                    egg4.transform.parent = gameObject.transform;
+                    GameObject effect4 = Instantiate(effectBlade, new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z), transform.rotation) as GameObject;
+                    effect4.transform.parent = gameObject.transform;
                     AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
-                    Destroy(egg4, 2);
+                    Destroy(effect4, 2);
 
                     animator.SetTrigger("Die");
                     EffectEnemyDie.SetActive(true);
                     break;
                 case 9:
-                    GameObject egg9 = Instantiate(effectBlade, new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z), transform.rotation) as GameObject;
-                    egg9.transform.parent = gameObject.transform;
+                    GameObject effect9 = Instantiate(effectBlade, new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z), transform.rotation) as GameObject;
+                    effect9.transform.parent = gameObject.transform;
                     AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
-                    Destroy(egg9, 2);
+                    Destroy(effect9, 2);
                     animator.SetTrigger("Die");
                     break;
             }
@@ -192,23 +192,23 @@ public class EnemyController : MonoBehaviour
         switch (_iTypeOfEnemy)
         {
             case 6:
-                GameObject egg6 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
-                egg6.transform.parent = gameObject.transform;
+                GameObject effect6 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                effect6.transform.parent = gameObject.transform;
                 AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
-                Destroy(egg6, 1);
+                Destroy(effect6, 1);
                 break;
             
             case 11:
-                GameObject egg11 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
-                egg11.transform.parent = gameObject.transform;
+                GameObject effect11 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                effect11.transform.parent = gameObject.transform;
                 AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
-                Destroy(egg11, 1);
+                Destroy(effect11, 1);
                 break;
             case 12:
-                GameObject egg12 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
-                egg12.transform.parent = gameObject.transform;
+                GameObject effect12 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                effect12.transform.parent = gameObject.transform;
                 AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
-                Destroy(egg12, 1);
+                Destroy(effect12, 1);
                 break;
         }
     }
@@ -232,10 +232,10 @@ public class EnemyController : MonoBehaviour
     /// </summary>
     public void FireBullet()
     {
-        GameObject don1 = Instantiate(danQuai2, transform.position, transform.rotation) as GameObject;
-        don1.GetComponent<BulletController>().speed = 1.0f;
-        GameObject don2 = Instantiate(danQuai2, transform.position, transform.rotation) as GameObject;
-        don2.GetComponent<BulletController>().speed = 1.15f;
+        GameObject bullet1 = Instantiate(danQuai2, transform.position, transform.rotation) as GameObject;
+        bullet1.GetComponent<BulletController>().speed = 1.0f;
+        GameObject bullet2 = Instantiate(danQuai2, transform.position, transform.rotation) as GameObject;
+        bullet2.GetComponent<BulletController>().speed = 1.15f;
         AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/SkullFire") as AudioClip, transform.position);
     }
 
