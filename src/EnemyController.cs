@@ -143,7 +143,7 @@ public class EnemyController : MonoBehaviour
                     animator.SetTrigger("Die");
                     break;
                 case 1:
-                    GameObject effect = Instantiate(effectBlade, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                    GameObject effect = Instantiate(effectBlade, transform.position, transform.rotation) as GameObject;
                     effect.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
                     effect.transform.parent = gameObject.transform;
                     AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
@@ -192,20 +192,20 @@ public class EnemyController : MonoBehaviour
         switch (_iTypeOfEnemy)
         {
             case 6:
-                GameObject effect6 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                GameObject effect6 = Instantiate(effectTrap, transform.position, transform.rotation) as GameObject;
                 effect6.transform.parent = gameObject.transform;
                 AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
                 Destroy(effect6, 1);
                 break;
             
             case 11:
-                GameObject effect11 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                GameObject effect11 = Instantiate(effectTrap, transform.position, transform.rotation) as GameObject;
                 effect11.transform.parent = gameObject.transform;
                 AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
                 Destroy(effect11, 1);
                 break;
             case 12:
-                GameObject effect12 = Instantiate(effectTrap, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                GameObject effect12 = Instantiate(effectTrap, transform.position, transform.rotation) as GameObject;
                 effect12.transform.parent = gameObject.transform;
                 AudioSource.PlayClipAtPoint(Resources.Load("SOUNDS/ChemVaoXuong") as AudioClip, transform.position);
                 Destroy(effect12, 1);

@@ -10,8 +10,8 @@ public class MySortLayer : MonoBehaviour {
         {
             // Mesh renderers always go to the "Mid" layer at order 20. Only particles use
             // nameLayer and index.
-            gameObject.GetComponent<MeshRenderer>().renderer.sortingLayerName = "Mid";
-            gameObject.GetComponent<MeshRenderer>().renderer.sortingOrder = 20;
+            gameObject.GetComponent<MeshRenderer>().sortingLayerName = "Mid";
+            gameObject.GetComponent<MeshRenderer>().sortingOrder = 20;
         }
         if (gameObject.GetComponent<ParticleSystem>() != null)
         {
